@@ -435,6 +435,7 @@ public static GameLogic LinkOnObj { get; private set; }
     public void startNewGame() {   
         botCount = 0; // Начинам новый счет ботов
         countedPlayerLevel(); // Подсчет уровня
+        plController.playerTransform.position = new Vector3(0, 0, 0); //задаем ему позицию
         //***************** [ ИНИЦИАЛИЗАЦИЯ ПУЛОВ ] ******************** //
             for(int i = 0; i < objPoolEat.Length; i++) //запускаем пул еды
                 spawnEat(objPoolEat[i]);
@@ -453,7 +454,6 @@ public static GameLogic LinkOnObj { get; private set; }
             setPlayerHealth(getPlayerMaxHealth());
             SkinController.changeSkin(plController.gameObject, getPlayerImprove(IMPROVE_DAMAGE), getPlayerImprove(IMPROVE_HEALTH),
                                       getPlayerImprove(IMPROVE_SPEED), getPlayerKit(IMPROVE_DAMAGE), getPlayerKit(IMPROVE_HEALTH), getPlayerKit(IMPROVE_SPEED)); // ставим другие спрайты //
-            plController.playerTransform.position = new Vector3(0, 0, 0); //задаем ему позицию
             plController.oldAngleRoatate = 90; // устанавливаем значение старого поворота в центр
                                                  // (автоматически примет направление как бы смотрит игрок
             // Сброс заряда временной скорости

@@ -25,6 +25,7 @@ public class MenuInterfaceController : MonoBehaviour {
             if((inptInputName.text[i] >= 'А' && inptInputName.text[i] <= 'Я') ||
                (inptInputName.text[i] >= 'а' && inptInputName.text[i] <= 'я')) {
                GameLogic.LinkOnObj.txtPlayerNickNameField.text = inptInputName.text.Remove(i, 1);
+               i--; // следующая буква сдвинулась на место удалённой
             }
         }
 
