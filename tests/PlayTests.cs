@@ -42,9 +42,11 @@ public class PlayTests : SceneTest {
     [Fact]
     public void StartingARoundSetsPlayerAndBotsUp() {
         player.pImprHealth = 2;
-        player.playerTransform.position = new Vector3(20, 20, 0); // where the last round ended
-
-        scene.menuInterface.butStartGame();
+        for(int round = 0; round < 5; round++) {
+            player.playerTransform.position = new Vector3(20, 20, 0); // where the last round ended
+            scene.menuInterface.butStartGame();
+            Assert.All(scene.bots, bot => Assert.True(Vector3.Distance(bot.transform.position, player.playerTransform.position) >= All_Variables.enemyDistanceSpawn));
+        }
 
         Assert.True(logic.objGameInterface.activeSelf);
         Assert.Equal(GameLogic.INTERFACE_GAME, logic.getGameStatus());
@@ -52,7 +54,6 @@ public class PlayTests : SceneTest {
         Assert.Equal(120, player.pHealth);
         Assert.Equal(120, player.pMaxHealth);
         Near(0, scene.gameInterface.trsHPBarUnderPlayer.offsetMax.x);
-        Assert.All(scene.bots, bot => Assert.True(Vector3.Distance(bot.transform.position, player.playerTransform.position) >= All_Variables.enemyDistanceSpawn));
         Assert.Equal(1, scene.bots[0].botLevel);
         Assert.Equal(1, scene.bots[1].botLevel);
         Assert.Equal(2, scene.bots[2].botLevel);
