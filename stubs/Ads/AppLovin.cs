@@ -18,28 +18,22 @@ public static class AppLovin
 
     public static bool HasPreloadedInterstitial() { return interstitialLoaded; }
 
-    public static void ShowInterstitial()
-    {
-        if (!interstitialLoaded)
-            return;
-        interstitialLoaded = false;
-        Debug.Log("[ad] AppLovin interstitial shown");
-        Send("DISPLAYEDINTER");
-        Send("HIDDENINTER");
-    }
+    public static void ShowInterstitial() { Show(ref interstitialLoaded, "interstitial", "DISPLAYEDINTER", "HIDDENINTER"); }
 
     public static void LoadRewardedInterstitial() { rewardedLoaded = true; }
 
     public static bool IsIncentInterstitialReady() { return rewardedLoaded; }
 
-    public static void ShowRewardedInterstitial()
+    public static void ShowRewardedInterstitial() { Show(ref rewardedLoaded, "rewarded video", "REWARDAPPROVEDINFO", "HIDDENREWARDED"); }
+
+    static void Show(ref bool loaded, string kind, params string[] events)
     {
-        if (!rewardedLoaded)
+        if (!loaded)
             return;
-        rewardedLoaded = false;
-        Debug.Log("[ad] AppLovin rewarded video shown");
-        Send("REWARDAPPROVEDINFO");
-        Send("HIDDENREWARDED");
+        loaded = false;
+        Debug.Log("[ad] AppLovin " + kind + " shown");
+        foreach (string ev in events)
+            Send(ev);
     }
 
     static void Send(string ev)
