@@ -106,9 +106,7 @@ namespace UnityEngine
                 if (side[0].destroyed || !side[0].gameObject.activeInHierarchy)
                     continue;
                 object arg = collision ? (object)new Collision2D { collider = side[1] } : side[1];
-                foreach (Component c in side[0].gameObject.components.ToArray())
-                    if (c is MonoBehaviour)
-                        EngineHost.Call(c, message, arg);
+                side[0].gameObject.SendMessage(message, arg);
             }
         }
 
