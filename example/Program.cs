@@ -103,12 +103,27 @@ public static class Program {
             + " | points " + pl.pExp + " | health " + pl.pHealth + "/" + pl.pMaxHealth
             + " | impro " + pl.pImprDamage + "/" + pl.pImprHealth + "/" + pl.pImprSpeed + " | kits " + pl.pKitDamage + "/" + pl.pKitBody + "/" + pl.pKitSpeed
             + " | sound " + (PlayerPrefs.GetInt("Settings_Sound") == 1 ? "on" : "off");
+        if(logic.objGamePlay.activeInHierarchy) {
+            text += " | at " + Point(pl.playerTransform.position) + " heading " + pl.oldAngleRoatate.ToString("F0")
+                + " | speed charge " + pl.objTmpSpeedAvailable.fillAmount.ToString("F2");
+            foreach(Transform point in logic.objPoolQuestFirstPoint.Concat(logic.objPoolQuestPoints))
+                if(point.gameObject.activeInHierarchy)
+                    text += " | quest point " + Point(point.position);
+            if(pl.trsQuestArrow.gameObject.activeInHierarchy) {
+                float heading = (pl.trsQuestArrow.eulerAngles.z + 90) % 360; // the arrow's sprite points up
+                text += " | arrow heading " + (heading > 180 ? heading - 360 : heading).ToString("F0");
+            }
+        }
         if(scene.shop.subConfirmMenuBuy.activeInHierarchy)
             text += " | dialog: " + scene.shop.subConfirmHeader.text + " " + scene.shop.subConfirmCost.text + " - " + scene.shop.subConfirmText.text;
         foreach(Transform content in new[] { scene.achievements.trsMainMenuContent, scene.achievements.trsEndRoundContent })
             if(content.gameObject.activeInHierarchy && content.childCount > 0)
                 text += " | achievement: " + content.GetChild(content.childCount - 1).name;
         return text;
+    }
+
+    static string Point(Vector3 position) {
+        return "(" + position.x.ToString("F2") + ", " + position.y.ToString("F2") + ")";
     }
 
     static string Screen(GameObject obj, string name) {
