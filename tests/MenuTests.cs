@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -109,11 +110,14 @@ public class MenuTests : SceneTest {
         File.Delete("BotSpritePosition.txt");
         scene.editorGetPos.tail.localPosition = new Vector3(0.5f, -1.25f, 0);
         scene.editorGetPos.getPosition();
-        scene.editorGetPos.getPosition();
+        CultureInfo culture = CultureInfo.CurrentCulture, commaCulture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        commaCulture.NumberFormat.NumberDecimalSeparator = ","; // a machine that writes decimal commas
+        CultureInfo.CurrentCulture = commaCulture;
+        try { scene.editorGetPos.getPosition(); } finally { CultureInfo.CurrentCulture = culture; }
 
         string text = File.ReadAllText("BotSpritePosition.txt");
         Assert.Equal(2, text.Split("GetPosition ").Length - 1);
-        Assert.Contains("objSprTail.gameObject.transform.localPosition = new Vector3(0.5f,-1.25f,zPos);\n\n", text);
+        Assert.Equal(2, text.Split("objSprTail.gameObject.transform.localPosition = new Vector3(0.5f,-1.25f,zPos);\n\n").Length - 1);
         Assert.Contains("objSprDamage.gameObject.transform.localPosition = new Vector3(0f,0f,zSpeedPos);\n", text);
     }
 
