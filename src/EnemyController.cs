@@ -169,7 +169,7 @@ public struct foodArray{
 			angle = normalizeAngle((Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg) - 90);
 
 			float angleDistanseLeft = (360.0f - Mathf.Abs(angle - bodyTransform.eulerAngles.z)) / 360.0f;
-			float angleDistanseRight = (360.0f - Mathf.Abs(360.0f - (bodyTransform.eulerAngles.z + angle))) / 360.0f;
+			float angleDistanseRight = (360.0f - Mathf.Abs(360.0f - Mathf.Abs(angle - bodyTransform.eulerAngles.z))) / 360.0f;
 			if((angleDistanseLeft <= 1 && (angleDistanseLeft > angleDistanseRight)) || (angleDistanseRight > 1)){
 				angleDistanseRight = angleDistanseLeft;
 			}
@@ -405,7 +405,8 @@ public struct foodArray{
 	}
 	void OnPlayerExitAttackZone(){ // ПЕРЕД ИГРОКОМ (ВЫШЕЛ ИЗ ЗОНЫ АТАКИ)
 		chanceAttack = false;
-		GameLogic.LinkOnObj.plController.botThatPursuit = null;
+		if(GameLogic.LinkOnObj.plController.botThatPursuit == thisController)
+			GameLogic.LinkOnObj.plController.botThatPursuit = null;
 	}
 	void OnBotEnterAttackZone(enemyArray enemy){ // ПЕРЕД ВРАГОМ С МЕНЬШИМ ЛЕВЕЛОМ (ВОШЕЛ В ЗОНУ АТАКИ)
 
@@ -451,7 +452,7 @@ public struct foodArray{
 			if(eatery.activeSelf == false) continue;
 			float distance = Vector2.Distance((Vector2)bodyTransform.position, (Vector2)eatery.transform.position);
 			if(distance < minDistance * 2){ // больше ценится
-				minDistance = distance;
+				minDistance = distance / 2;
 				nearTarget = eatery;
 			}
 		}
