@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 15: the ads.
+// The ads.
 public class AdsTests : SceneTest {
     AdsManager ads { get { return AdsManager.Instance; } }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 5 to 7: the bots, the fights and the player's death.
+// The bots, the fights and the player's death.
 public class FightTests : SceneTest {
     EnemyController bot { get { return scene.bots[0]; } }
 

@@ -4,8 +4,7 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11 to 14 and 16 to 18: achievements, nickname, sound, reset, skins, the editor's menu item
-// and the purchase wrapper.
+// Achievements, nickname, sound, reset, skins, the editor's menu item and the purchase wrapper.
 public class MenuTests : SceneTest {
     MenuInterfaceController menu { get { return scene.menuInterface; } }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 4: the launch, a round's start, the player's own play and the quests.
+// The launch, a round's start, the player's own play and the quests.
 public class PlayTests : SceneTest {
     [Fact]
     public void FirstLaunchWritesDefaultsSetsRoundUpAndShowsMainMenu() {

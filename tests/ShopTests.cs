@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 8 to 10: upgrades, kits, and the ad offer when points are short.
+// Upgrades, kits, and the ad offer when points are short.
 public class ShopTests : SceneTest {
     ShopController shop { get { return scene.shop; } }
 
