@@ -113,7 +113,7 @@ public struct foodArray{
 
 				// if enemy runed away
 				if(enemyFind.enemyObj != null){
-					if(Vector2.Distance((Vector2)bodyTransform.position, (Vector2)enemyFind.enemyTrs.position) >= All_Variables.enemyDistanceEat - (botLevel * All_Variables.enemyDistancePursuitCoef)){
+					if(Vector2.Distance(bodyTransform.position, enemyFind.enemyTrs.position) >= All_Variables.enemyDistanceEat - (botLevel * All_Variables.enemyDistancePursuitCoef)){
 						enemyFind.enemyObj = null;
 					}
 				}
@@ -441,7 +441,7 @@ public struct foodArray{
 
 		foreach(GameObject eatery in GameLogic.LinkOnObj.objPoolEat){
 			if(eatery.activeSelf == false) continue;
-			float distance = Vector2.Distance((Vector2)bodyTransform.position, (Vector2)eatery.transform.position);
+			float distance = Vector2.Distance(bodyTransform.position, eatery.transform.position);
 			if(distance < minDistance){ 
 				minDistance = distance; 
 				nearTarget = eatery;
@@ -450,7 +450,7 @@ public struct foodArray{
 		foreach(GameObject eatery in GameLogic.LinkOnObj.objPoolMonsterEat){ // методом для спецеды (она больше ценится)
 
 			if(eatery.activeSelf == false) continue;
-			float distance = Vector2.Distance((Vector2)bodyTransform.position, (Vector2)eatery.transform.position);
+			float distance = Vector2.Distance(bodyTransform.position, eatery.transform.position);
 			if(distance < minDistance * 2){ // больше ценится
 				minDistance = distance / 2;
 				nearTarget = eatery;
@@ -467,7 +467,7 @@ public struct foodArray{
 			if(enemy == this.gameObject) continue; // я не вижу себя
 			if(enemy.activeSelf == false) continue;
 
-			float distance = Vector2.Distance((Vector2)bodyTransform.position, (Vector2)enemy.transform.position);
+			float distance = Vector2.Distance(bodyTransform.position, enemy.transform.position);
 			if(distance <= All_Variables.enemyDistanceAttack - (botLevel * All_Variables.enemyDistanceCoef) ){
 				enemyFind.enemyObj = enemy;
 				enemyFind.enemyController = enemy.GetComponent<EnemyController>();
@@ -482,7 +482,7 @@ public struct foodArray{
 		} else {
 			return  false;
 		}
-		float distance = Vector2.Distance((Vector2)bodyTransform.position, (Vector2)GameLogic.LinkOnObj.plController.bodyTransform.position);
+		float distance = Vector2.Distance(bodyTransform.position, GameLogic.LinkOnObj.plController.bodyTransform.position);
 		if(GameLogic.LinkOnObj.plController.botThatPursuit != null && GameLogic.LinkOnObj.plController.botThatPursuit != thisController && botLevel <= GameLogic.LinkOnObj.plController.botThatPursuit.botLevel){ // если игрок уже преследуется кем-то
 			return false;
 		}
@@ -496,7 +496,7 @@ public struct foodArray{
 		if(GameLogic.LinkOnObj.plController.botThatPursuit != null && GameLogic.LinkOnObj.plController.botThatPursuit == enemyFind.enemyController){ // если бот уже преследуется кем-то
 			return false;
 		}
-		float distance = Vector2.Distance((Vector2)bodyTransform.position, (Vector2)enemyFind.enemyController.bodyTransform.position);
+		float distance = Vector2.Distance(bodyTransform.position, enemyFind.enemyController.bodyTransform.position);
 		if((!isBotInAttackZone && distance <= (All_Variables.enemyDistanceAttack - (botLevel * All_Variables.enemyDistanceCoef))) || (isBotInAttackZone && distance <= (All_Variables.enemyDistanceEat))){
 			return true;
 		}
