@@ -62,9 +62,7 @@ public class AdsManager : MonoBehaviour {
 			showAds = false;
 		}
 		RequestAdmobInter();
-		string gameId = string.Empty;
-		gameId = UnityAdsIdANDROID;
-		UnityEngine.Advertisements.Advertisement.Initialize(gameId);
+		UnityEngine.Advertisements.Advertisement.Initialize(UnityAdsIdANDROID);
 	}
 	/// <summary>
 	/// Включает объявления заданного типа
@@ -211,14 +209,12 @@ public class AdsManager : MonoBehaviour {
 	}
 
 	void RequestAdMobBanner(){
-		string bannerId = AdMobBannerIdANDROID;
-		bannerView = new BannerView (bannerId, AdSize.SmartBanner, AdPosition.Bottom);
+		bannerView = new BannerView (AdMobBannerIdANDROID, AdSize.SmartBanner, AdPosition.Bottom);
 		bannerView.LoadAd (createAdRequest ());
 	}
 
 	void RequestAdmobInter(){
-		string adUnitId = AdMobInterstitialIdANDROID;
-		interstitial = new InterstitialAd (adUnitId);
+		interstitial = new InterstitialAd (AdMobInterstitialIdANDROID);
 		interstitial.OnAdClosed += HandleInterstitialClosed;
 		interstitial.LoadAd (createAdRequest ());
 	}
