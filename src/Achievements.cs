@@ -74,8 +74,8 @@ public class Achievements : MonoBehaviour {
         if (achievID < 1 || achievID > achievementCount)
             return;
 
-        // Only a status above 1 stops here, so statuses 0 and 1 both continue.
-        if (GameLogic.LinkOnObj.isPlayerHasAchievement(achievID) > 1)
+        // Only a status above ACHIEV_NOT_REVIEW stops here, so statuses 0 and 1 both continue.
+        if (GameLogic.LinkOnObj.isPlayerHasAchievement(achievID) > ACHIEV_NOT_REVIEW)
             return;
 
         Transform trsContent;

@@ -534,10 +534,10 @@ public static GameLogic LinkOnObj { get; private set; }
     }
 
     public void givePlayerAchievement(int achievID, int type) {
-        if(type != 1 && type != 2)
+        if(type != Achievements.ACHIEV_NOT_REVIEW && type != Achievements.ACHIEV_REVIEW)
             return;
 
-        if(isPlayerHasAchievement(achievID) > 1)
+        if(isPlayerHasAchievement(achievID) > Achievements.ACHIEV_NOT_REVIEW)
             return;
 
         if(isPlayerHasAchievement(achievID) == 0) {
