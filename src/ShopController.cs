@@ -467,34 +467,34 @@ public class ShopController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The value named hour holds whole minutes and minute holds the leftover seconds, each padded
-	/// to two digits. So 125 gives 02:05, and 6000 or more gives three digits before the colon.
+	/// Whole minutes and the leftover seconds, each padded to two digits. So 125 gives 02:05, and
+	/// 6000 or more gives three digits before the colon.
 	/// </summary>
 	string convertSecondToTime(int seconds){
-		int minute = 0, hour = 0;
+		int second = 0, minute = 0;
 
 		if (seconds >= 60) {
-			hour = seconds / 60;
-			minute = seconds - (hour * 60);
+			minute = seconds / 60;
+			second = seconds - (minute * 60);
 		} else {
-			minute = seconds;
-			hour = 0;
+			second = seconds;
+			minute = 0;
 		}
 
+		string tempSecond;
+		if (second < 10) {
+			tempSecond = "0"+second;
+		} else {
+			tempSecond = ""+second;
+		}
+		
 		string tempMinute;
 		if (minute < 10) {
 			tempMinute = "0"+minute;
 		} else {
 			tempMinute = ""+minute;
 		}
-		
-		string tempHour;
-		if (hour < 10) {
-			tempHour = "0"+hour;
-		} else {
-			tempHour = ""+hour;
-		}
 
-		return tempHour+":"+tempMinute;
+		return tempMinute+":"+tempSecond;
 	}
 }
