@@ -251,8 +251,8 @@ public static GameLogic LinkOnObj { get; private set; }
     }
     
 // x x x
-    public void setPlayerExp(int addExp) {
-        plController.pExp = addExp;
+    public void setPlayerExp(int newExp) {
+        plController.pExp = newExp;
         savePlayerData();
 
         shopController.updateInterfaceElement();
